@@ -182,7 +182,7 @@ namespace UnityEngine.Events {
 		}
 
 		public void RemoveListener(UnityAction call) {
-			m_Calls -= call;
+			m_Calls = (UnityAction)Delegate.RemoveAll(m_Calls, call);
 		}
 
 		public void Invoke() {
