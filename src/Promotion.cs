@@ -75,6 +75,9 @@ public class Promotion : SingletonTemplate<Promotion> {
 		JSONObject jsonObject = new JSONObject (content);
 		if(jsonObject != null) {
 			bool enable = jsonObject.GetField("enable").b;
+			if(!enable) {
+				return;
+			}
 			JSONObject gameList = jsonObject.GetField("games");
 			foreach(JSONObject j in gameList.list) {
 				GamePromo game 				= new GamePromo();
@@ -139,7 +142,7 @@ public class Promotion : SingletonTemplate<Promotion> {
 		if(www.error == null) {
 			Debug.Log("IELoadGame Completed");
 			Texture2D tex2d = www.texture;
-			Sprite tempSprite = Sprite.Create(www.texture , new Rect(0,0,tex2d.width,tex2d.height), Vector2.zero);
+			Sprite tempSprite = Sprite.Create(tex2d , new Rect(0,0,tex2d.width,tex2d.height), Vector2.zero);
 			image.sprite = tempSprite;
 			PromptPopup();
 		}

@@ -24,8 +24,6 @@ public class UIObjectMove : MonoBehaviour {
 			yield return null;
 		}
 		canvasGroup.alpha = target;
-		if(onComplete != null) {
-			onComplete();
-		}
+		onComplete();
 	}
 }

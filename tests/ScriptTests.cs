@@ -75,6 +75,9 @@ public class ScriptTests : IDisposable {
 		Assert.Equal(HIDDEN, Run("menu"));
 		Assert.Equal(1, Count("Cannot connect to server"));
 		WriteGames();
+		File.WriteAllText(m_Folder + "games.json", File.ReadAllText(m_Folder + "games.json").Replace("true", "false"));
+		Assert.Equal(HIDDEN, Run("menu"));
+		WriteGames();
 		Assert.Matches(SHOWN, Run("menu"));
 	}
 
