@@ -153,9 +153,7 @@ public class Promotion : SingletonTemplate<Promotion> {
 	/// qualify.
 	/// </summary>
 	GamePromo RandomGame() {
-		List<GamePromo> candidates = null;
-
-		candidates = ListAndroidGames();
+		List<GamePromo> candidates = ListAndroidGames();
 		if(candidates.Count > 0) {
 			return candidates[Random.Range(0, candidates.Count)];
 		}
