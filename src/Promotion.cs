@@ -208,10 +208,7 @@ public class Promotion : SingletonTemplate<Promotion> {
 	/// Opens the Play Store page of the game chosen by the latest LoadRandomGame.
 	/// </summary>
 	void OnClickedYes() {
-		string url = string.Empty;
-		url = ANDROIDURL + currentGame.androidID;
-
-		Application.OpenURL(url);
+		Application.OpenURL(ANDROIDURL + currentGame.androidID);
 		HidePopup();
 	}
 

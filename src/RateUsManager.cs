@@ -35,9 +35,7 @@ public class RateUsManager : MonoBehaviour {
 	}
 
 	void OnClickedYes() {
-		string url = string.Empty;
-		url = ANDROIDURL + "com.lorralin.brainphysics";
-		Application.OpenURL(url);
+		Application.OpenURL(ANDROIDURL + "com.lorralin.brainphysics");
 
 		FBAnalytics.Instance.OnClickRateUs("YES");
 
