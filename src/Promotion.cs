@@ -142,8 +142,7 @@ public class Promotion : SingletonTemplate<Promotion> {
 		if(www.error == null) {
 			Debug.Log("IELoadGame Completed");
 			Texture2D tex2d = www.texture;
-			Sprite tempSprite = Sprite.Create(tex2d , new Rect(0,0,tex2d.width,tex2d.height), Vector2.zero);
-			image.sprite = tempSprite;
+			image.sprite = Sprite.Create(tex2d , new Rect(0,0,tex2d.width,tex2d.height), Vector2.zero);
 			PromptPopup();
 		}
 	}
